@@ -65,6 +65,7 @@ public class GamePlay : MonoBehaviour {
 	void Start () {
 	Ad = (AD)GetComponent(typeof(AD));
 	GameStart = false;
+	trollyAttached = false;
 	Time.timeScale = 1; 
 	sceneLoaded = false;
 	levelDone = 0;
