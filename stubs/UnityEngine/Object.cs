@@ -55,9 +55,11 @@ public class Object {
 	}
 
 	public static Object FindObjectOfType(Type type){
-	foreach(GameObject obj in GameObject.all)
-	if(obj.activeInHierarchy && obj.GetComponent(type))
-	return obj.GetComponent(type);
+	foreach(GameObject obj in GameObject.all){
+	Component component = obj.GetComponent(type);
+	if(component && obj.activeInHierarchy)
+	return component;
+	}
 	return null;
 	}
 }
