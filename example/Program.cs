@@ -38,17 +38,18 @@ public class Program {
 	static void Event(string name, string button){
 	GamePlay gamePlay = (GamePlay)GameObject.FindObjectOfType(typeof(GamePlay));
 	GameObject car = gamePlay.Players[gamePlay.CarNumber-1];
+	GameObject bed = car.transform.GetChild(0).gameObject;
 	TrollyManagement trollyData = gamePlay.GetComponent<TrollyManagement>();
 	GameObject load = trollyData.objContainer;
 	if(name == "park"){
 	GameObject.Find("Area(Clone)").SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
 	if(trollyData.objContainer && trollyData.objContainer != load)
 	for(int i = trollyData.objContainer.transform.childCount-1; i >= 0; i--)
-	car.transform.GetChild(0).gameObject.SendMessage("OnTriggerEnter", trollyData.objContainer.transform.GetChild(i).GetComponent<Collider>());
+	bed.SendMessage("OnTriggerEnter", trollyData.objContainer.transform.GetChild(i).GetComponent<Collider>());
 	}else if(name == "hook")
 	gamePlay.joint[gamePlay.CarNumber-1].SendMessage("OnTriggerEnter", GameObject.Find("hook").GetComponent<Collider>());
 	else if(name == "drop")
-	car.transform.GetChild(0).gameObject.SendMessage("OnTriggerExit", load.transform.GetChild(0).GetComponent<Collider>());
+	bed.SendMessage("OnTriggerExit", load.transform.GetChild(0).GetComponent<Collider>());
 	else if(name == "hit")
 	car.SendMessage("OnCollisionEnter", new Collision {gameObject = new GameObject("rock") {tag = "collision"}, contacts = new ContactPoint[1]});
 	else if(name == "water")
