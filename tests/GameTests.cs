@@ -67,6 +67,7 @@ public class GameTests {
 	Assert.Contains("LEVEL : 6 / P : 2 | 100 | Target 0 / 0 |", Run("park"));
 	Assert.False(load);
 	Assert.True(GameObject.Find("hook"));
+	Assert.Contains("LEVEL : 6 / P : 1 | 200 |", Run("hook", "park"));
 	}
 
 	[Fact]
@@ -106,13 +107,14 @@ public class GameTests {
 
 	[Fact]
 	public void EveryLevelCanBePlayedToItsEnd(){
-	for(int car = 1; car <= 2; car++)
+	for(int car = 1; car <= 3; car++)
 	for(int level = 1; level <= 20; level++){
 	LoadLevel(car, level);
 	Assert.StartsWith(level == 20 ? "panels 2 |" : "panels 0 |", PlayToEnd());
 	}
 	Assert.Equal(19, PlayerPrefs.GetInt("Car1Level"));
 	Assert.Equal(19, PlayerPrefs.GetInt("Car2Level"));
+	Assert.Equal(19, PlayerPrefs.GetInt("Car3Level"));
 	}
 
 	[Fact]
@@ -127,6 +129,7 @@ public class GameTests {
 	Run("pref Coin 100", "click Retry", "wait 4");
 	Assert.StartsWith("panels 11 |", Run("hit", "hit", "hit", "wait 2"));
 	Assert.StartsWith("panels 5 9 | Life : 1 | LEVEL : 1 / P : 2 | 0 |", Run("click getMoreLife"));
+	Assert.StartsWith("panels 5 9 |", Run("esc", "esc"));
 	Assert.StartsWith("panels 1 |", Run("hit", "wait 2"));
 	Run("pref Coin 100", "click Retry", "wait 4");
 	Assert.StartsWith("panels 1 |", Run("hit", "hit", "hit", "wait 2", "click cancelMoreLife"));
@@ -147,6 +150,7 @@ public class GameTests {
 	Assert.StartsWith("panels 12 |", Run("wait 112"));
 	Assert.StartsWith("panels 5 9 | Life : 3 | LEVEL : 1 / P : 2 | 0 |", Run("click getMoreTime"));
 	Assert.InRange(timer.timeLeft, 19f, 20f);
+	Assert.StartsWith("panels 5 9 |", Run("esc", "esc"));
 	Assert.StartsWith("panels 4 |", Run("wait 21"));
 	Run("pref Coin 100", "click Retry", "wait 4");
 	Assert.StartsWith("panels 4 |", Run("wait 112", "click cancelMoreTime"));

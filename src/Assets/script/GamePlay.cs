@@ -55,9 +55,11 @@ public class GamePlay : MonoBehaviour {
 	
 	private int[ , ] levelTimer = { { 55,  40,  115,  90,  70,  170, 175, 235, 190, 215, 165, 225, 285, 185, 235, 360, 250, 325, 360, 400},
 					      	 {	55,  40,  115,  90,  70,  170, 175, 235, 190, 215, 165, 225, 285, 185, 235, 360, 250, 325, 360, 400},
+					      	 {	55,  40,  115,  90,  70,  170, 175, 235, 190, 215, 165, 225, 285, 185, 235, 360, 250, 325, 360, 400},
 						 };
 								  
 	private int[ , ] extraTime = { { 50,  50,  45,  45,  40,  40,  35,  35,  30,  30,  25,  25,  20,  20,  15,  15,  10,  10,  5,  5},
+					       {25,  25,  22,  22,  20,  20,  16,  16,  15,  15,  12,  12,  10,  10,  7 ,  7 ,  5 ,  5,   5,  5 },
 					       {25,  25,  22,  22,  20,  20,  16,  16,  15,  15,  12,  12,  10,  10,  7 ,  7 ,  5 ,  5,   5,  5 },
 						 };			 
 
@@ -198,7 +200,7 @@ public class GamePlay : MonoBehaviour {
 	
 	public void coinCollect(){
 	totalCoin = totalCoin+100;
-	int tempCoin =PlayerPrefs.GetInt ("Coin")+totalCoin;
+	int tempCoin =PlayerPrefs.GetInt ("Coin")+100;
 	PlayerPrefs.SetInt ("Coin",tempCoin);
 	Debug.Log(totalCoin);
 	updateStatus();
@@ -444,7 +446,7 @@ public class GamePlay : MonoBehaviour {
 	updateStatus();
 	tempObj = new int[] { 5,9 };
 	SetActiveItem(tempObj);
-	lastUi = 5;
+	lastUi = 9;
 	}else{
 	levelFailed();
 	}
@@ -477,7 +479,7 @@ public class GamePlay : MonoBehaviour {
 	updateStatus();
 	tempObj = new int[] { 5,9 };
 	SetActiveItem(tempObj);
-	lastUi = 5;
+	lastUi = 9;
 	}else{
 	Timeup();
 	}
