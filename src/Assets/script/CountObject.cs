@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class CountObject : MonoBehaviour {
 
-private TrollyManagement _GamePlay;
+private TrollyManagement trollyData;
 
 	void Start () {
-	_GamePlay = (TrollyManagement)FindObjectOfType(typeof(TrollyManagement));
+	trollyData = (TrollyManagement)FindObjectOfType(typeof(TrollyManagement));
 	}
 
 	void Update () {
@@ -15,18 +15,18 @@ private TrollyManagement _GamePlay;
 	void OnTriggerExit(Collider collider) {
 	if (collider.gameObject.tag =="D_obj" && collider.gameObject.transform.parent != null){
 	collider.gameObject.transform.parent = null;
-	_GamePlay.totalObjectsLeft--;
-	_GamePlay.CheckTarget();
+	trollyData.totalObjectsLeft--;
+	trollyData.CheckTarget();
 	}
 	}
 	 
 	void OnTriggerEnter(Collider collider) {
 	if (collider.gameObject.tag =="D_obj"){
-	if(_GamePlay.objContainer){
-	collider.gameObject.transform.parent = _GamePlay.objContainer.transform;	
+	if(trollyData.objContainer){
+	collider.gameObject.transform.parent = trollyData.objContainer.transform;	
 	}
-	_GamePlay.totalObjectsLeft++;	
-	_GamePlay.updateGameStatus();
+	trollyData.totalObjectsLeft++;	
+	trollyData.updateGameStatus();
 	}
 	}
 }
