@@ -71,7 +71,7 @@ public class GamePlay : MonoBehaviour {
 	Time.timeScale = 1; 
 	sceneLoaded = false;
 	levelDone = 0;
-	StartCoroutine(Initializ());
+	StartCoroutine(Initialize());
 	Screen.sleepTimeout = -1;
 	}
 
@@ -117,7 +117,7 @@ public class GamePlay : MonoBehaviour {
 	
 	}
 	
-	IEnumerator Initializ(){
+	IEnumerator Initialize(){
 	trollyData = GetComponent<TrollyManagement>();
 	loadCar();
 	loadGameAssets();
