@@ -297,13 +297,13 @@ public class GamePlay : MonoBehaviour {
 	}else{	
 	GameObject em = GameObject.Find("ParkingArea");
 	if(i%2 == 1 && trollyData.levelModeMix[currentlevel-1][i] == 1){
-	GameObject _swing = Instantiate(trollyData.trollyObj[trollyData.Trolly[currentlevel-1][i]],_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.rotation) as GameObject;
+	GameObject _swing = Instantiate(trollyData.trollyObj[trollyData.Trolly[currentlevel-1][i]],_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.rotation);
 	_swing.transform.parent = em.transform;	
 	parkingArea [parkingAreaAdded] = _swing;
 	_swing.SetActive (false);
 	parkingAreaAdded++;
 	}else{
-	GameObject _swing = Instantiate(Enemy_[0] ,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.rotation) as GameObject;
+	GameObject _swing = Instantiate(Enemy_[0] ,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.rotation);
     	_swing.transform.parent = em.transform;
 	_swing.SetActive (false);
 	parkingArea [parkingAreaAdded] = _swing;
@@ -336,8 +336,7 @@ public class GamePlay : MonoBehaviour {
 	
 	public void loadGameAssets(){
 	timer.currentLevel = currentlevel;
-	float totalTime = levelTimer[CarNumber-1 ,currentlevel-1] + extraTime[CarNumber-1 ,currentlevel-1] + 10;
-	timer.timeLeft = (int)totalTime;
+	timer.timeLeft = levelTimer[CarNumber-1 ,currentlevel-1] + extraTime[CarNumber-1 ,currentlevel-1] + 10;
 	CollisionSprite = GameObject.Find("CollisionSprite").GetComponent<Image>();
 	CollisionSprite.enabled = false;
 	life = 3;
@@ -385,7 +384,7 @@ public class GamePlay : MonoBehaviour {
 
 	if(trollyData.levelModeMix[currentlevel-1][totalParking-ParkingAreaLeft] == 0){
 	if((totalParking-ParkingAreaLeft)%2 != 0){	
-	carload = UnityEngine.Object.Instantiate(trollyData.modeOneLoad[CarNumber-1][trollyData.Trolly[currentlevel-1][totalParking-ParkingAreaLeft]]) as GameObject;
+	carload = Instantiate(trollyData.modeOneLoad[CarNumber-1][trollyData.Trolly[currentlevel-1][totalParking-ParkingAreaLeft]]);
 	carload.transform.parent = Players[CarNumber-1].transform;
 	carload.transform.localPosition = new Vector3(0,0,0);
 	carload.transform.localEulerAngles = new Vector3(0,0,0);
