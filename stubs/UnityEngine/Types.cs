@@ -100,6 +100,11 @@ public static class Screen {
 	public static int sleepTimeout;
 }
 
+public static class SleepTimeout {
+
+	public const int NeverSleep = -1;
+}
+
 public static class Input {
 
 	internal static KeyCode down;
