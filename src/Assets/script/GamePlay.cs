@@ -72,7 +72,7 @@ public class GamePlay : MonoBehaviour {
 	sceneLoaded = false;
 	levelDone = 0;
 	StartCoroutine(Initialize());
-	Screen.sleepTimeout = -1;
+	Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 
@@ -594,7 +594,7 @@ public class GamePlay : MonoBehaviour {
 	SetActiveItem(tempObj);
 	lastUi = 2;
 	}else{
-	tempObj = new int[1];
+	tempObj = new int[] { 0 };
 	SetActiveItem(tempObj);
 	lastUi = 0;
 	}
