@@ -220,8 +220,8 @@ public class GamePlay : MonoBehaviour {
 	Debug.Log(trollyData.totalObjects+"  "+trollyData.totalObjectsLeft);
 	
 	Rigidbody connectedBody = Trolly.GetComponent<Rigidbody>();
-	CharacterJoint joint = Players[CarNumber-1].GetComponent<CharacterJoint>();
-	joint.connectedBody = connectedBody;
+	CharacterJoint characterJoint = Players[CarNumber-1].GetComponent<CharacterJoint>();
+	characterJoint.connectedBody = connectedBody;
 	
 	arrow.transform.localScale = new Vector3(0.3f, 0.3f ,0.3f);
 	
@@ -250,8 +250,8 @@ public class GamePlay : MonoBehaviour {
 	Force.transform.localScale = new Vector3(1, 0 ,0);
 	joint[CarNumber-1].SetActive(true);
 	Rigidbody connectedBody = joint[CarNumber-1].GetComponent<Rigidbody>();
-	CharacterJoint ij = Players[CarNumber-1].GetComponent<CharacterJoint>();
-	ij.connectedBody = connectedBody;
+	CharacterJoint characterJoint = Players[CarNumber-1].GetComponent<CharacterJoint>();
+	characterJoint.connectedBody = connectedBody;
 
 	parkingArea [totalParking-ParkingAreaLeft-1].GetComponent<Rigidbody>().drag = 1;
 	}
