@@ -295,18 +295,18 @@ public class GamePlay : MonoBehaviour {
 	Players[CarNumber-1].transform.rotation = _EnemyPosition.transform.GetChild(playerPostion[currentlevel-1]).transform.rotation;
 	Players[CarNumber-1].transform.position = _EnemyPosition.transform.GetChild(playerPostion[currentlevel-1]).transform.position;
 	}else{	
-	GameObject em = GameObject.Find("ParkingArea");
+	GameObject areaParent = GameObject.Find("ParkingArea");
 	if(i%2 == 1 && trollyData.levelModeMix[currentlevel-1][i] == 1){
-	GameObject _swing = Instantiate(trollyData.trollyObj[trollyData.Trolly[currentlevel-1][i]],_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.rotation);
-	_swing.transform.parent = em.transform;	
-	parkingArea [parkingAreaAdded] = _swing;
-	_swing.SetActive (false);
+	GameObject area = Instantiate(trollyData.trollyObj[trollyData.Trolly[currentlevel-1][i]],_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.rotation);
+	area.transform.parent = areaParent.transform;	
+	parkingArea [parkingAreaAdded] = area;
+	area.SetActive (false);
 	parkingAreaAdded++;
 	}else{
-	GameObject _swing = Instantiate(Enemy_[0] ,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.rotation);
-    	_swing.transform.parent = em.transform;
-	_swing.SetActive (false);
-	parkingArea [parkingAreaAdded] = _swing;
+	GameObject area = Instantiate(Enemy_[0] ,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.position,_EnemyPosition.transform.GetChild(trollyData.levelPath[currentlevel-1][i]).transform.rotation);
+    	area.transform.parent = areaParent.transform;
+	area.SetActive (false);
+	parkingArea [parkingAreaAdded] = area;
 	parkingAreaAdded++;
 	}
 	}
